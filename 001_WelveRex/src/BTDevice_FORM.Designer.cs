@@ -166,7 +166,7 @@ namespace WelveRex
 		EDeviceInfo pag;
 
 		unsafe std.ca* err;
-		unsafe BlueDorvidorW32.BTDevice* dev;
+		unsafe BlueCiuccW32.BTDevice* dev;
 		int type;
 
 		// BTDevice_FORM
@@ -224,7 +224,7 @@ namespace WelveRex
 			}
 			else
 			{
-				s = BlueDorvidorNET.@base.toStr(&dev->iName);
+				s = BlueCiuccNET.@base.toStr(&dev->iName);
 			}
 			GC.KeepAlive(this);
 			return s;
@@ -234,7 +234,7 @@ namespace WelveRex
 		private void SortIconHeaderServices()
 		{
 			// Set the sort image on the column header.
-			BlueDorvidorNET.ListViewHelper.SetHeaderSortImage(
+			BlueCiuccNET.ListViewHelper.SetHeaderSortImage(
 				ListServ, SSort.ColNo, SSort.isAsc);
 			GC.KeepAlive(this);
 		}
@@ -257,12 +257,12 @@ namespace WelveRex
 				{
 					ListServ.Columns.Remove(ServColumn4);
 				}
-				BlueDorvidorNET.ListViewHelper.SetColumnWidth(ListServ, 0, ServColumn1.Width);
+				BlueCiuccNET.ListViewHelper.SetColumnWidth(ListServ, 0, ServColumn1.Width);
 				if (v == View.Details)
 				{
 					SortIconHeaderServices();
 				}
-				BlueDorvidorNET.ListViewHelper.DoubleBuffer(ListServ);
+				BlueCiuccNET.ListViewHelper.DoubleBuffer(ListServ);
 				ListServ.EndUpdate();
 				Refresh();
 			}
@@ -286,7 +286,7 @@ namespace WelveRex
 			string s;
 			uint t;
 			std.cs* obj = &dev->iServices;
-			t = (uint)(((byte*)obj->end - (byte*)obj->beg) / sizeof(BlueDorvidorW32.BTService));
+			t = (uint)(((byte*)obj->end - (byte*)obj->beg) / sizeof(BlueCiuccW32.BTService));
 			if (t == 1)
 			{
 				s = "ServicesCount_1";
@@ -844,7 +844,12 @@ namespace WelveRex
 			/// <summary>
 			/// Has Services
 			/// </summary>
-			hServices = 1 << 1
+			hServices = 1 << 1,
+
+			/// <summary>
+			/// Has Details and Services
+			/// </summary>
+			All = hDetails | hServices
 		}
 
 		#endregion
@@ -915,9 +920,9 @@ namespace WelveRex
 			{
 				switch (e.ItemIndex)
 				{
-				case 4: { b = ((BlueDorvidorW32.BTRemoteDevice*)(dev))->genericHIDService(); break; }
-				case 5: { b = ((BlueDorvidorW32.BTRemoteDevice*)(dev))->a2dpService(); break; }
-				case 6: { b = ((BlueDorvidorW32.BTRemoteDevice*)(dev))->hfpService(); break; }
+				case 4: { b = ((BlueCiuccW32.BTRemoteDevice*)(dev))->genericHIDService(); break; }
+				case 5: { b = ((BlueCiuccW32.BTRemoteDevice*)(dev))->a2dpService(); break; }
+				case 6: { b = ((BlueCiuccW32.BTRemoteDevice*)(dev))->hfpService(); break; }
 				default: { b = false; break; }
 				}
 				if (b == true)
@@ -1103,7 +1108,7 @@ namespace WelveRex
 			ServRefresh.Enabled = true;
 			if (!((bool)(e.Result)))
 			{
-				MessageBox.Show(BlueDorvidorNET.@base.toStr(err), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(BlueCiuccNET.@base.toStr(err), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			else
 			{

@@ -579,7 +579,7 @@ namespace WelveRex
 				if ((*DevLoc).begin() == (*DevLoc).end())
 					MessageBox.Show(string.Format(rm.GetString("DeviceLocCount_X"), 0), rm.GetString("BusyLocal"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
-			else MessageBox.Show(ValsaFenNET.@base.toStr((std.cb*)err), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			else MessageBox.Show(BlueCiuccNET.@base.toStr((std.cb*)err), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
 			GC.KeepAlive(this);
 		}
@@ -670,7 +670,7 @@ namespace WelveRex
 			}
 			else
 			{
-				string etext = ValsaFenNET.@base.toStr((std.cb*)err);
+				string etext = BlueCiuccNET.@base.toStr((std.cb*)err);
 				if(!CheckBTHardwareMessage(etext))
 					MessageBox.Show(etext, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
@@ -801,10 +801,10 @@ namespace WelveRex
 		{
 			if (choose)
 			{
-				ValsaFenW32.BTService* service = this.service;
+				BlueCiuccW32.BTService* service = this.service;
 				if (service != null)
 				{
-					ValsaFenW32.BTDevice* Sel = this.Sel;
+					BlueCiuccW32.BTDevice* Sel = this.Sel;
 					if (Sel != null && Sel->Operational(service))
 						BtnAccept_Click(sender, e);
 				}
@@ -849,7 +849,7 @@ namespace WelveRex
 
 		private void DeviceMenuCopyInt_Click(object sender, EventArgs e)
 		{
-			ValsaFenW32.BTDevice* Sel = this.Sel;
+			BlueCiuccW32.BTDevice* Sel = this.Sel;
 			if(Sel != null)
 			{
 				ulong il = Sel->Get().ID.Raw();
@@ -861,7 +861,7 @@ namespace WelveRex
 
 		private void DeviceMenuCopyHex_Click(object sender, EventArgs e)
 		{
-			ValsaFenW32.BTDevice* Sel = this.Sel;
+			BlueCiuccW32.BTDevice* Sel = this.Sel;
 			if (Sel != null)
 			{
 				ulong il = Sel->Get().ID.Raw();

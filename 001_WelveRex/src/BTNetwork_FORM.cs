@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
+using EDeviceInfo = WelveRex.BTDevice_FORM.EDeviceInfo;
 
 namespace WelveRex
 {
@@ -17,21 +18,21 @@ namespace WelveRex
 		private Image img_n;
 
 		private std.ca* err = null;
-		private ValsaFenW32.BTDevice* Sel = null;
+		private BlueCiuccW32.BTDevice* Sel = null;
 
 		private std.cw* DevLoc;
 		private std.cx* DevRem;
 
-		private ValsaFenW32.BTService* service;
+		private BlueCiuccW32.BTService* service;
 
-		private ValsaFenW32.BTNetwork* Net; /*! Singleton! */
+		private BlueCiuccW32.BTNetwork* Net; /*! Singleton! */
 
 		EDeviceType wdt;
 		bool choose;
 
-		public BTNetwork_FORM(bool ChooseDevice, EDeviceType DeviceType, ValsaFenW32.BTService* AService)
+		public BTNetwork_FORM(bool ChooseDevice, EDeviceType DeviceType, BlueCiuccW32.BTService* AService)
 		{
-			Net = ValsaFenW32.@global.btAccessStack();
+			Net = BlueCiuccW32.@global.btAccessStack();
 			wdt = DeviceType;
 			choose = ChooseDevice;
 
@@ -41,8 +42,8 @@ namespace WelveRex
 
 				ToolUser.Visible = choose;
 
-				ValsaFenNET.CDeviceResx.LoadCODImages(CODIcons_SMALL, true);
-				ValsaFenNET.CDeviceResx.LoadCODImages(CODIcons_LARGE, false);
+				BlueCiuccNET.CDeviceResx.LoadCODImages(CODIcons_SMALL, true);
+				BlueCiuccNET.CDeviceResx.LoadCODImages(CODIcons_LARGE, false);
 
 				// Pages whose device type flag is absent are removed. The refreshes at the end of
 				// the constructor check the same flags.
@@ -75,7 +76,7 @@ namespace WelveRex
 
 				if (AService != null)
 				{
-					ValsaFenW32.BTService* sNew = (ValsaFenW32.BTService*) ValsaFenW32.BTService.@new();
+					BlueCiuccW32.BTService* sNew = (BlueCiuccW32.BTService*) BlueCiuccW32.BTService.@new();
 					// If copying the caller's service throws, the new block is deleted here,
 					// because the field has not yet taken ownership of it.
 					try
@@ -85,7 +86,7 @@ namespace WelveRex
 					}
 					catch
 					{
-						ValsaFenW32.BTService.delete(sNew);
+						BlueCiuccW32.BTService.delete(sNew);
 						throw;
 					}
 				}
@@ -104,8 +105,8 @@ namespace WelveRex
 				// default.
 				OpenConfig();
 
-				ValsaFenNET.ListViewHelper.DoubleBuffer(ListLocal);
-				ValsaFenNET.ListViewHelper.DoubleBuffer(ListRemote);
+				BlueCiuccNET.ListViewHelper.DoubleBuffer(ListLocal);
+				BlueCiuccNET.ListViewHelper.DoubleBuffer(ListRemote);
 
 				setStatusText(false, "Ready");
 			}
@@ -118,7 +119,7 @@ namespace WelveRex
 			}
 		}
 
-		public ValsaFenW32.BTDevice* SelectedDevice
+		public BlueCiuccW32.BTDevice* SelectedDevice
 		{
 			get => Sel;
 		}
@@ -187,13 +188,13 @@ namespace WelveRex
 
 		void SortIconHeaderLocal()
 		{
-			ValsaFenNET.ListViewHelper.SetHeaderSortImage(ListLocal, LSort.ColNo, LSort.isAsc);
+			BlueCiuccNET.ListViewHelper.SetHeaderSortImage(ListLocal, LSort.ColNo, LSort.isAsc);
 			GC.KeepAlive(this);
 		}
 
 		void SortIconHeaderRemote()
 		{
-			ValsaFenNET.ListViewHelper.SetHeaderSortImage(ListRemote, RSort.ColNo, RSort.isAsc);
+			BlueCiuccNET.ListViewHelper.SetHeaderSortImage(ListRemote, RSort.ColNo, RSort.isAsc);
 			GC.KeepAlive(this);
 		}
 
@@ -224,10 +225,10 @@ namespace WelveRex
 				else ListLocal.Columns.Remove(LocalColumn4);
 
 				// Column 0 is reset to its designer width after every view change.
-				ValsaFenNET.ListViewHelper.SetColumnWidth(ListLocal, 0, LocalColumn1.Width);
+				BlueCiuccNET.ListViewHelper.SetColumnWidth(ListLocal, 0, LocalColumn1.Width);
 
 				if (v == View.Details) SortIconHeaderLocal();
-				ValsaFenNET.ListViewHelper.DoubleBuffer(ListLocal);
+				BlueCiuccNET.ListViewHelper.DoubleBuffer(ListLocal);
 				ListLocal.EndUpdate();
 				Refresh();
 			}
@@ -248,22 +249,22 @@ namespace WelveRex
 				}
 				else ListRemote.Columns.Remove(RemoteColumn7);
 
-				ValsaFenNET.ListViewHelper.SetColumnWidth(ListRemote, 0, RemoteColumn1.Width);
+				BlueCiuccNET.ListViewHelper.SetColumnWidth(ListRemote, 0, RemoteColumn1.Width);
 
 				if (v == View.Details) SortIconHeaderRemote();
-				ValsaFenNET.ListViewHelper.DoubleBuffer(ListRemote);
+				BlueCiuccNET.ListViewHelper.DoubleBuffer(ListRemote);
 				ListRemote.EndUpdate();
 				Refresh();
 			}
 		}
 
-		void AddDeviceList(ValsaFenW32.BTLocalDevice* Device)
+		void AddDeviceList(BlueCiuccW32.BTLocalDevice* Device)
 		{
 			string[] cols = new string[4];
 			// Only the last column is filled here. The ID is written as eight hex digits, for
 			// example 0x0000001A.
 			cols[3] = string.Concat("0x", Device->ID().Raw().ToString("X8"));
-			ListViewItem LVI = NewLVI(cols, (ValsaFenW32.BTDevice*) Device);
+			ListViewItem LVI = NewLVI(cols, (BlueCiuccW32.BTDevice*) Device);
 			ListLocal.Items.Add(LVI);
 			GC.KeepAlive(this);
 		}
@@ -308,6 +309,147 @@ namespace WelveRex
 				}
 			}
 			else StatusCount.Text = active.Text;
+			GC.KeepAlive(this);
+		}
+
+		void DeleteUnmanaged()
+		{
+			std.ca.delete(err);
+			std.cw.delete(DevLoc);
+			std.cx.delete(DevRem);
+			BlueCiuccW32.BTService.delete(service);
+			err = null;
+			DevLoc = null;
+			DevRem = null;
+			service = null;
+			Sel = null;
+		}
+
+		/// <summary>
+		/// Sel follows the selected entry of the page in view; the buttons that need one follow Sel.
+		/// </summary>
+		void CheckSelected()
+		{
+			ListView list = (Pages.SelectedTab == PageLocal) ? ListLocal : ListRemote;
+			Sel = (list.SelectedItems.Count > 0) ? (BlueCiuccW32.BTDevice*)(IntPtr)list.SelectedItems[0].Tag : null;
+			LocalDetails.Enabled = RemoteDetails.Enabled = BtnAccept.Enabled = (Sel != null);
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// Fills the name, address and class of device columns, the class-of-device icon and, with a
+		/// required service, the compatible (1) or not (0) state image.
+		/// </summary>
+		ListViewItem NewLVI(string[] cols, BlueCiuccW32.BTDevice* Device)
+		{
+			BlueCiuccW32.BTDeviceInfo info = Device->Get();
+			cols[0] = Device->iName.isEmpty() ? rm.GetString("unnamed") : BlueCiuccNET.@base.toStr(&Device->iName);
+			cols[1] = info.ID.ToString();
+			cols[2] = string.Concat("0x", info.ClassOfDevice.ToString("X6"));
+			ListViewItem LVI = new ListViewItem(cols, BlueCiuccNET.CDeviceResx.CODImageIndex(info.Major(), info.Minor()));
+			LVI.Tag = (IntPtr)Device;
+			if (service != null) LVI.StateImageIndex = Device->Operational(service) ? 1 : 0;
+			return LVI;
+		}
+
+		void AddDeviceList(BlueCiuccW32.BTRemoteDevice* Device)
+		{
+			string[] cols = new string[7];
+			cols[3] = rm.GetString(Device->Authenticated ? "Yes" : "No");
+			cols[4] = rm.GetString(Device->Remembered ? "Yes" : "No");
+			cols[5] = rm.GetString(Device->Connected ? "Yes" : "No");
+			cols[6] = DateText(Device->LastSeen);
+			ListViewItem LVI = NewLVI(cols, (BlueCiuccW32.BTDevice*)Device);
+			LVI.ToolTipText = string.Format(rm.GetString("LastUsed"), DateText(Device->LastUsed));
+			ListRemote.Items.Add(LVI);
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// Sortable date text; empty for never.
+		/// </summary>
+		internal static string DateText(DateTime d)
+		{
+			return (d == DateTime.MinValue) ? string.Empty : d.ToString("yyyy-MM-dd HH:mm");
+		}
+
+		void RefreshLocalDevices()
+		{
+			ListLocal.BeginUpdate();
+			ListLocal.Items.Clear();
+			for (BlueCiuccW32.BTLocalDevice* p = (BlueCiuccW32.BTLocalDevice*)DevLoc->begin(); p < (BlueCiuccW32.BTLocalDevice*)DevLoc->end(); p++)
+				AddDeviceList(p);
+			ListLocal.EndUpdate();
+			CheckSelected();
+			setStatusCount();
+		}
+
+		void RefreshRemoteDevices()
+		{
+			ListRemote.BeginUpdate();
+			ListRemote.Items.Clear();
+			for (BlueCiuccW32.BTRemoteDevice* p = (BlueCiuccW32.BTRemoteDevice*)DevRem->begin(); p < (BlueCiuccW32.BTRemoteDevice*)DevRem->end(); p++)
+				AddDeviceList(p);
+			ListRemote.EndUpdate();
+			CheckSelected();
+			setStatusCount();
+		}
+
+		void setClipboard(string text)
+		{
+			Clipboard.SetDataObject(text, true);
+		}
+
+		/// <summary>
+		/// With no radio, shows the no-hardware message with the extra text and returns true; with a
+		/// radio it shows nothing and returns false. A null rm uses the library's own strings.
+		/// </summary>
+		public static bool CheckBTHardwareMessage(ResourceManager rm, string title, string extra)
+		{
+			std.cw* radios = std.cw.@new();
+			std.ca* e = std.ca.@new();
+			bool none = !BlueCiuccW32.@global.btAccessStack()->LocalDevices(radios, e);
+			std.cw.delete(radios);
+			std.ca.delete(e);
+			if (none)
+			{
+				if (rm == null) rm = new ResourceManager("WelveRex.WelveRex", typeof(BTNetwork_FORM).Assembly);
+				MessageBox.Show(string.Format(rm.GetString("NoBTHardware"), extra), title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+			return none;
+		}
+
+		private void LocalWork_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+		{
+			e.Result = Net->LocalDevices(DevLoc, err);
+		}
+
+		private void RemoteWork_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+		{
+			e.Result = Net->RemoteDevices(DevRem, (bool)e.Argument, err);
+		}
+
+		/// <summary>
+		/// In the details view the authenticated, remembered and connected columns show the on/off
+		/// image of their Yes/No text.
+		/// </summary>
+		private void ListRemote_DrawSubItem(object sender, DrawListViewSubItemEventArgs e)
+		{
+			e.DrawDefault = e.ColumnIndex < 3 || e.ColumnIndex > 5;
+			if (!e.DrawDefault)
+			{
+				bool selected = (e.ItemState & ListViewItemStates.Selected) != 0;
+				e.Graphics.FillRectangle(selected ? SystemBrushes.Highlight : SystemBrushes.Window, e.Bounds);
+				Image image = (e.SubItem.Text == rm.GetString("Yes")) ? img_y : img_n;
+				e.Graphics.DrawImage(image, e.Bounds.X + 3, e.Bounds.Y + (e.Bounds.Height - image.Height) / 2, image.Width, image.Height);
+			}
+			GC.KeepAlive(this);
+		}
+
+		private void DeviceMenuCopyStr_Click(object sender, EventArgs e)
+		{
+			BlueCiuccW32.BTDevice* Sel = this.Sel;
+			if (Sel != null) setClipboard(BlueCiuccNET.@base.toStr(&Sel->iName));
 			GC.KeepAlive(this);
 		}
 	}
