@@ -109,7 +109,7 @@ namespace BlueCiuccNET
             if (!string.IsNullOrEmpty(Type)) xml.WriteAttributeString("type", Type);
             // xml:lang uses the reserved xml prefix, which XmlWriter binds to the XML namespace
             // without a declaration.
-            if (!string.IsNullOrEmpty(Lang)) xml.WriteAttributeString("xml:lang", Lang);
+            if (!string.IsNullOrEmpty(Lang)) xml.WriteAttributeString("xml", "lang", null, Lang);
             // With no DName the element is written empty.
             if (!string.IsNullOrEmpty(DName)) xml.WriteString(DName);
             xml.WriteEndElement();
