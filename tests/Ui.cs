@@ -24,14 +24,19 @@ static class Ui
 
 	static int files;
 
+	static Ui()
+	{
+		Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree("Software\\Medieval\\BlueCiuccNET.Tests\\Forms", false);
+	}
+
 	/// <summary>
-	/// Points the Bluetooth host stand-in at a new file with these lines, and the settings at the
-	/// tests' own root.
+	/// Points the Bluetooth host stand-in at a new file with these lines, and the settings at a new
+	/// root of the tests' own.
 	/// </summary>
 	public static void Host(string lines)
 	{
-		CRegKey.setRootName("BlueCiuccNET.Tests");
-		string path = Path.Combine(Path.GetTempPath(), "blueciucc-test-" + Process.GetCurrentProcess().Id + "-" + (++files) + ".txt");
+		CRegKey.setRootName("BlueCiuccNET.Tests\\Forms\\" + (++files));
+		string path = Path.Combine(Path.GetTempPath(), "blueciucc-test-" + Process.GetCurrentProcess().Id + "-" + files + ".txt");
 		File.WriteAllText(path, lines);
 		Environment.SetEnvironmentVariable("BLUECIUCC_DEVICES", path);
 	}
