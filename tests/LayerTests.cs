@@ -6,15 +6,6 @@ public unsafe class LayerTests
 {
 	static BTNetwork* Net => @global.btAccessStack();
 
-	static std.cx* Remote(bool cache)
-	{
-		std.cx* list = std.cx.@new();
-		std.ca* err = std.ca.@new();
-		Assert.True(Net->RemoteDevices(list, cache, err));
-		std.ca.delete(err);
-		return list;
-	}
-
 	static string Name(BTRemoteDevice* d) => BlueCiuccNET.@base.toStr(&d->dev.iName);
 
 	[Fact]
@@ -61,13 +52,13 @@ public unsafe class LayerTests
 	public void CacheListsRememberedDevicesAndInquiryThoseInRange()
 	{
 		Ui.Host(Ui.Radio + Ui.Devices);
-		std.cx* cached = Remote(true);
+		std.cx* cached = Ui.Remote(true);
 		Assert.Equal(2 * 96, cached->end() - cached->begin());
 		Assert.Equal("Headset", Name(cached->first));
 		Assert.Equal("Keyboard", Name(cached->first + 1));
 		Assert.Equal(DateTime.MinValue, cached->first[1].LastSeen);
 
-		std.cx* fresh = Remote(false);
+		std.cx* fresh = Ui.Remote(false);
 		Assert.Equal(2 * 96, fresh->end() - fresh->begin());
 		Assert.Equal("Headset", Name(fresh->first));
 		Assert.True(fresh->first[1].dev.iName.isEmpty());
@@ -85,7 +76,7 @@ public unsafe class LayerTests
 	public void ClassOfDeviceDecodes()
 	{
 		Ui.Host(Ui.Radio + Ui.Devices);
-		std.cx* list = Remote(false);
+		std.cx* list = Ui.Remote(false);
 		BTDeviceInfo phone = list->first[1].dev.Get(); // 0x5A020C: phone, smart; networking, capturing, object transfer, telephony
 		Assert.Equal(2, phone.Major());
 		Assert.Equal(3, phone.Minor());
@@ -100,7 +91,7 @@ public unsafe class LayerTests
 	public void ServicesAndWhatTheyOffer()
 	{
 		Ui.Host(Ui.Radio + Ui.Devices);
-		std.cx* list = Remote(true);
+		std.cx* list = Ui.Remote(true);
 		BTRemoteDevice* headset = list->first, keyboard = list->first + 1;
 		Assert.Equal(3, headset->dev.iServices.end - headset->dev.iServices.beg);
 		BTService* s = headset->dev.iServices.beg;
@@ -130,7 +121,7 @@ public unsafe class LayerTests
 	public void PairingNeedsTheRightPinAndDeauthenticateUnpairs()
 	{
 		Ui.Host(Ui.Radio + Ui.Devices);
-		std.cx* list = Remote(false);
+		std.cx* list = Ui.Remote(false);
 		BTDevice* phone = &list->first[1].dev;
 		std.ca* err = std.ca.@new();
 		Assert.False(phone->authenticate("0000"));

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -41,7 +42,7 @@ public unsafe class NetworkFormTests
 		using (BTNetwork_FORM f = Open(false, EDeviceType.Local))
 		{
 			TabControl pages = Ui.Get<TabControl>(f, "Pages");
-			Assert.Same(Ui.Get<TabPage>(f, "PageLocal"), Assert.Single(pages.TabPages.Cast()));
+			Assert.Same(Ui.Get<TabPage>(f, "PageLocal"), Assert.Single(pages.TabPages.Cast<object>()));
 			Assert.False(Ui.Get<ToolStrip>(f, "ToolUser").Visible);
 		}
 	}
@@ -232,17 +233,5 @@ public unsafe class NetworkFormTests
 		Assert.Equal("BlueCiuccNET", LibraryInfo.getBlueCiuccNET_TinyName());
 		Assert.Equal(new Version(1, 0, 0, 0), LibraryInfo.getBlueCiuccNET_Version());
 		Assert.True(LibraryInfo.freeWSA());
-	}
-}
-
-static class Seq
-{
-	public static string[] Select(this int[] indexes, Func<int, string> f) => Array.ConvertAll(indexes, i => f(i));
-
-	public static object[] Cast(this System.Collections.IList list)
-	{
-		object[] all = new object[list.Count];
-		list.CopyTo(all, 0);
-		return all;
 	}
 }

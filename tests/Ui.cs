@@ -41,6 +41,18 @@ static class Ui
 		Environment.SetEnvironmentVariable("BLUECIUCC_DEVICES", path);
 	}
 
+	/// <summary>
+	/// The remote devices, as the layer lists them.
+	/// </summary>
+	public static unsafe std.cx* Remote(bool cache)
+	{
+		std.cx* list = std.cx.@new();
+		std.ca* err = std.ca.@new();
+		Xunit.Assert.True(BlueCiuccW32.@global.btAccessStack()->RemoteDevices(list, cache, err));
+		std.ca.delete(err);
+		return list;
+	}
+
 	public static T Get<T>(object o, string field)
 	{
 		return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
