@@ -105,12 +105,13 @@ public class BlueCiuccNETTests
 		Ui.OnDialog(f => ((Button)f.Controls["BtnCancel"]).PerformClick());
 		Assert.Null(InputBox.Show("Title", "Prompt", "default"));
 
-		int plain = 0, wide = 0;
+		int plain = 0, wide = 0, label = 0;
 		Ui.OnDialog(f => { plain = f.Width; f.Close(); });
 		InputBox.Show("Title", "Prompt");
-		Ui.OnDialog(f => { wide = f.Width; Assert.Equal(38, f.Controls["Lbl"].Left); f.Close(); });
+		Ui.OnDialog(f => { wide = f.Width; label = f.Controls["Lbl"].Left; f.Close(); });
 		Assert.Null(InputBox.Show("Title", "Prompt", new Bitmap(32, 32)));
 		Assert.Equal(plain + 26, wide);
+		Assert.Equal(38, label);
 	}
 
 	[Fact]
