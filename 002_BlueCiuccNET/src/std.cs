@@ -20,6 +20,20 @@ namespace std
 		{
 			if (p != null) Marshal.FreeHGlobal((IntPtr)p);
 		}
+
+		/// <summary>
+		/// For a vector of devices (each starting with BTDevice): frees the elements and what they
+		/// own, then holds n zeroed elements.
+		/// </summary>
+		public static void resize<T>(ref T* first, ref T* last, int n) where T : unmanaged
+		{
+			for (T* p = first; p < last; p++) ((BTDevice*)p)->release();
+			free(first);
+			first = last = null;
+			if (n == 0) return;
+			first = (T*)alloc((long)n * sizeof(T));
+			last = first + n;
+		}
 	}
 
 	/// <summary>
@@ -99,17 +113,9 @@ namespace std
 			heap.free(v);
 		}
 
-		/// <summary>
-		/// Frees the elements and what they own, then holds n zeroed elements.
-		/// </summary>
 		internal void resize(int n)
 		{
-			for (BTLocalDevice* p = first; p < last; p++) p->dev.release();
-			heap.free(first);
-			first = last = null;
-			if (n == 0) return;
-			first = (BTLocalDevice*)heap.alloc((long)n * sizeof(BTLocalDevice));
-			last = first + n;
+			heap.resize(ref first, ref last, n);
 		}
 	}
 
@@ -138,17 +144,9 @@ namespace std
 			heap.free(v);
 		}
 
-		/// <summary>
-		/// Frees the elements and what they own, then holds n zeroed elements.
-		/// </summary>
 		internal void resize(int n)
 		{
-			for (BTRemoteDevice* p = first; p < last; p++) p->dev.release();
-			heap.free(first);
-			first = last = null;
-			if (n == 0) return;
-			first = (BTRemoteDevice*)heap.alloc((long)n * sizeof(BTRemoteDevice));
-			last = first + n;
+			heap.resize(ref first, ref last, n);
 		}
 	}
 
