@@ -31,7 +31,7 @@ public unsafe class AuthFormTests
 			letterRefused = letter.Handled;
 			Pin(auth, "1234");
 			Press(auth, "BtnNext");
-			Ui.Until(() => Ui.Get<Button>(auth, "BtnSuccess").Enabled);
+			Ui.Until(() => Ui.Get<Button>(auth, "BtnSuccess").Visible);
 			final = Ui.Get<Label>(auth, "LblFinal").Text;
 			Press(auth, "BtnSuccess");
 		});

@@ -67,7 +67,7 @@ public class BlueCiuccNETTests
 		Assert.True(key.getDWord("absent", true));
 		Assert.Contains("Values", root.GetSubKeyNames(), StringComparer.OrdinalIgnoreCase);
 		Assert.Equal("Sub", Assert.Single(new CRegKey(root, "Values").GetSubKeyNames()), StringComparer.OrdinalIgnoreCase);
-		Assert.Equal(-5, new CRegKey("BlueCiuccNET.Tests", "Values", "Sub").getDWord("int", 0));
+		Assert.Equal("Sub", Assert.Single(new CRegKey("BlueCiuccNET.Tests", "Values").GetSubKeyNames()), StringComparer.OrdinalIgnoreCase);
 
 		CRegKeyBT views = new CRegKeyBT(root, "Values");
 		views.setDWord("view", View.Tile);

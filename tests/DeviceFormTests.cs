@@ -151,7 +151,7 @@ public unsafe class DeviceFormTests
 			{
 				Ui.Get<TextBox>(auth, "TxtPin").Text = "1234";
 				Ui.Get<Button>(auth, "BtnNext").PerformClick();
-				Ui.Until(() => Ui.Get<Button>(auth, "BtnSuccess").Enabled);
+				Ui.Until(() => Ui.Get<Button>(auth, "BtnSuccess").Visible);
 				Ui.Get<Button>(auth, "BtnSuccess").PerformClick();
 			});
 			Ui.Click(f, "BtnAuthenticate");
