@@ -301,7 +301,7 @@ namespace WelveRex
 				int num2 = (int)Math.Round((double)height * num);
 				e.Graphics.DrawImage(backgroundImage, PanDevice.Width - num2, 0, num2, height);
 			}
-			e.Graphics.DrawLine(SystemPens.ButtonShadow, 0, (clipRectangle.Height - 1), clipRectangle.Width, (clipRectangle.Height - 1));
+			e.Graphics.DrawLine(SystemPens.ButtonShadow, 0, (PanDevice.Height - 1), PanDevice.Width, (PanDevice.Height - 1));
 			GC.KeepAlive(this);
 		}
 
@@ -309,7 +309,7 @@ namespace WelveRex
 		{
 			Rectangle clipRectangle = e.ClipRectangle;
 			e.Graphics.FillRectangle(SystemBrushes.Control, clipRectangle);
-			e.Graphics.DrawLine(SystemPens.ButtonShadow, 0, 0, clipRectangle.Width, 0);
+			e.Graphics.DrawLine(SystemPens.ButtonShadow, 0, 0, PanButtons.Width, 0);
 			GC.KeepAlive(this);
 		}
 

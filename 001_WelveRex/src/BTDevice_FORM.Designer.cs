@@ -918,7 +918,7 @@ namespace WelveRex
 			e.Graphics.FillRectangle(solidBrush, rectangle);
 			if (e.ColumnIndex == 1)
 			{
-				switch (e.ItemIndex)
+				switch ((type == dtRemote) ? e.ItemIndex : -1)
 				{
 				case 4: { b = ((BlueCiuccW32.BTRemoteDevice*)(dev))->genericHIDService(); break; }
 				case 5: { b = ((BlueCiuccW32.BTRemoteDevice*)(dev))->a2dpService(); break; }
@@ -952,6 +952,7 @@ namespace WelveRex
 			}
 			RectangleF rectangleF = (RectangleF)rectangle;
 			e.Graphics.DrawString(e.SubItem.Text, e.Item.Font, brush, rectangleF, stringFormat);
+			stringFormat.Dispose();
 			if ((e.ColumnIndex == 1) &&
 				((e.ItemState & ListViewItemStates.Focused) != 0))
 			{
@@ -961,6 +962,7 @@ namespace WelveRex
 				e.Graphics.DrawRectangle(pen,
 					(e.Item.Bounds.X + 4), (e.Item.Bounds.Y),
 					(e.Item.Bounds.Width - 5), (e.Item.Bounds.Height - 1));
+				pen.Dispose();
 			}
 
 			e.DrawDefault = false;

@@ -202,8 +202,8 @@ namespace WelveRex
 		{
 			if(Sel != null)
 			{
-				BTDevice_FORM dlg = new BTDevice_FORM(Sel, EDeviceInfo.All);
-				dlg.ShowDialog(this);
+				using (BTDevice_FORM dlg = new BTDevice_FORM(Sel, EDeviceInfo.All))
+					dlg.ShowDialog(this);
 			}
 		}
 

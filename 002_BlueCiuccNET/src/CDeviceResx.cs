@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Resources;
 using System.Runtime.InteropServices;
@@ -41,7 +42,10 @@ namespace BlueCiuccNET
 				imageBitmap = resourceBitmap(ImageName, UseSmallImages);
 				// If the resource is missing, GetObject returns null and GetHicon throws. The
 				// finally still runs, and the bitmap is disposed whether or not the icon was made.
-				Icon selfRef = Icon.FromHandle(imageBitmap.GetHicon());
+				// FromHandle does not own the handle: the clone does, and the handle is destroyed.
+				IntPtr hIcon = imageBitmap.GetHicon();
+				Icon selfRef = (Icon)Icon.FromHandle(hIcon).Clone();
+				Module1.DestroyIcon(hIcon);
 				return selfRef;
 			}
 			finally

@@ -43,6 +43,7 @@ namespace BlueCiuccNET
             if (!string.IsNullOrEmpty(relativeKeys))
             {
                 reg = rootKey.CreateSubKey(relativeKeys);
+                if (baseKey == null) rootKey.Close();
             }
             else
             {
@@ -115,7 +116,8 @@ namespace BlueCiuccNET
         private static RegistryKey defaultRoot(params string[] subKeys)
         {
             string fullKey = trim(join(subKeys));
-            return Microsoft.Win32.Registry.CurrentUser.CreateSubKey(BASE_KEY).CreateSubKey(string.IsNullOrEmpty(fullKey) ? ROOT_NAME : fullKey);
+            using (RegistryKey baseKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(BASE_KEY))
+                return baseKey.CreateSubKey(string.IsNullOrEmpty(fullKey) ? ROOT_NAME : fullKey);
         }
 
         private static string pure(string keyName)

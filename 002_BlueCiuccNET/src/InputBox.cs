@@ -24,12 +24,14 @@ namespace BlueCiuccNET
         /// </summary>
         public static string Show(IWin32Window owner, string title, string prompt, string default_text, System.Drawing.Image img)
         {
-            InputBox ib = new InputBox();
-            if (img != null) ib.setImage(img);
-            if (title != null) ib.Text = title;
-            if (prompt != null) ib.Lbl.Text = prompt;
-            if (default_text != null) ib.Txt.Text = default_text;
-            if (ib.ShowDialog(owner) == DialogResult.OK) return ib.Txt.Text; else return null;
+            using (InputBox ib = new InputBox())
+            {
+                if (img != null) ib.setImage(img);
+                if (title != null) ib.Text = title;
+                if (prompt != null) ib.Lbl.Text = prompt;
+                if (default_text != null) ib.Txt.Text = default_text;
+                if (ib.ShowDialog(owner) == DialogResult.OK) return ib.Txt.Text; else return null;
+            }
         }
 
         public static string Show(IWin32Window owner, string title, string prompt, string default_text)

@@ -10,6 +10,9 @@ namespace BlueCiuccNET
 
         [DllImport("user32.dll")]
         internal static extern int SendMessageW(IntPtr hWnd, uint Msg, uint wParam, HDITEM* lParam);
+
+        [DllImport("user32.dll")]
+        internal static extern int DestroyIcon(IntPtr hIcon);
     }
 
     [StructLayout(LayoutKind.Sequential)]
