@@ -19,7 +19,7 @@ public unsafe class AuthFormTests
 	public void TheRightPinPairs()
 	{
 		Ui.Host(Ui.Radio + Ui.Devices);
-		std.cx* list = Ui.Remote(false);
+		std.remote_vector* list = Ui.Remote(false);
 		string device = null, final = null;
 		bool nextWithoutPin = true, letterRefused = false;
 		Ui.OnDialog(auth =>
@@ -40,14 +40,14 @@ public unsafe class AuthFormTests
 		Assert.False(nextWithoutPin);
 		Assert.True(letterRefused);
 		Assert.Equal("The device is paired.", final);
-		std.cx.delete(list);
+		std.remote_vector.delete(list);
 	}
 
 	[Fact]
 	public void AWrongPinFailsAndBackReturnsToThePin()
 	{
 		Ui.Host(Ui.Radio + Ui.Devices);
-		std.cx* list = Ui.Remote(false);
+		std.remote_vector* list = Ui.Remote(false);
 		string final = null;
 		bool pinAgain = false, finish = true;
 		Ui.OnDialog(auth =>
@@ -65,18 +65,18 @@ public unsafe class AuthFormTests
 		Assert.StartsWith("Pairing failed", final);
 		Assert.False(finish);
 		Assert.True(pinAgain);
-		std.cx.delete(list);
+		std.remote_vector.delete(list);
 	}
 
 	[Fact]
 	public void PasskeyGivesTheDigitsOnAcceptAndNullOnCancel()
 	{
 		Ui.Host(Ui.Radio + Ui.Devices);
-		std.cx* list = Ui.Remote(false);
+		std.remote_vector* list = Ui.Remote(false);
 		Ui.OnDialog(auth => { Pin(auth, "4321"); Press(auth, "BtnAccept"); });
 		Assert.Equal("4321", BTAuth_FORM.PasskeyDialog(null, &list->first->dev));
 		Ui.OnDialog(auth => { Pin(auth, "4321"); Press(auth, "BtnCancel"); });
 		Assert.Null(BTAuth_FORM.PasskeyDialog(null, &list->first->dev));
-		std.cx.delete(list);
+		std.remote_vector.delete(list);
 	}
 }

@@ -33,7 +33,7 @@ public unsafe class DeviceFormTests
 	public void DetailsShowTheDeviceAndItsServiceClasses()
 	{
 		Ui.Host(Ui.Radio + Ui.Devices);
-		std.cx* list = Ui.Remote(false);
+		std.remote_vector* list = Ui.Remote(false);
 		using (BTDevice_FORM f = Open(&list->first[0].dev))
 		{
 			ListView info = Ui.Get<ListView>(f, "ListInfo");
@@ -51,24 +51,24 @@ public unsafe class DeviceFormTests
 		using (BTDevice_FORM f = Open(&list->first[1].dev))
 			Assert.Equal("(unnamed)", f.Text);
 
-		std.cw* radios = std.cw.@new();
-		std.ca* err = std.ca.@new();
+		std.local_vector* radios = std.local_vector.@new();
+		std.error* err = std.error.@new();
 		@global.btAccessStack()->LocalDevices(radios, err);
 		using (BTDevice_FORM f = Open(&radios->first->dev, BTDevice_FORM.EDeviceInfo.hDetails))
 		{
 			Assert.Equal("Radio ID 0x0A0F2201", Ui.Get<ListView>(f, "ListInfo").Items[3].SubItems[0].Text + " " + Ui.Get<ListView>(f, "ListInfo").Items[3].SubItems[1].Text);
 			Assert.Single(Ui.Get<TabControl>(f, "Pages").TabPages.Cast<object>());
 		}
-		std.cw.delete(radios);
-		std.ca.delete(err);
-		std.cx.delete(list);
+		std.local_vector.delete(radios);
+		std.error.delete(err);
+		std.remote_vector.delete(list);
 	}
 
 	[Fact]
 	public void ServicesAreLookedUpSortedAndTheirSettingsKept()
 	{
 		Ui.Host(Ui.Radio + Ui.Devices);
-		std.cx* list = Ui.Remote(true);
+		std.remote_vector* list = Ui.Remote(true);
 		using (BTDevice_FORM f = Open(&list->first[0].dev))
 		{
 			ListView serv = Ui.Get<ListView>(f, "ListServ");
@@ -99,14 +99,14 @@ public unsafe class DeviceFormTests
 		}
 		using (BTDevice_FORM f = Open(&list->first[1].dev))
 			Assert.True(Ui.Get<ToolStripButton>(f, "ServCache").Checked);
-		std.cx.delete(list);
+		std.remote_vector.delete(list);
 	}
 
 	[Fact]
 	public void CopyMenusCopyRowsNamesValuesClassesAndServices()
 	{
 		Ui.Host(Ui.Radio + Ui.Devices);
-		std.cx* list = Ui.Remote(true);
+		std.remote_vector* list = Ui.Remote(true);
 		using (BTDevice_FORM f = Open(&list->first[0].dev))
 		{
 			Ui.Click(f, "InfoMenuItemA");
@@ -135,14 +135,14 @@ public unsafe class DeviceFormTests
 			Ui.Click(f, "ServMenuItem0");
 			Assert.Equal("Hands-Free RFCOMM:10", Clipboard.GetText());
 		}
-		std.cx.delete(list);
+		std.remote_vector.delete(list);
 	}
 
 	[Fact]
 	public void AuthenticateAndDeauthenticateRefreshTheDetails()
 	{
 		Ui.Host(Ui.Radio + Ui.Devices);
-		std.cx* list = Ui.Remote(false);
+		std.remote_vector* list = Ui.Remote(false);
 		using (BTDevice_FORM f = Open(&list->first[1].dev))
 		{
 			ListView info = Ui.Get<ListView>(f, "ListInfo");
@@ -163,6 +163,6 @@ public unsafe class DeviceFormTests
 			Assert.Equal("Remove the pairing with this device?", asked);
 			Assert.Equal("No", info.Items[8].SubItems[1].Text);
 		}
-		std.cx.delete(list);
+		std.remote_vector.delete(list);
 	}
 }

@@ -44,12 +44,12 @@ static class Ui
 	/// <summary>
 	/// The remote devices, as the layer lists them.
 	/// </summary>
-	public static unsafe std.cx* Remote(bool cache)
+	public static unsafe std.remote_vector* Remote(bool cache)
 	{
-		std.cx* list = std.cx.@new();
-		std.ca* err = std.ca.@new();
+		std.remote_vector* list = std.remote_vector.@new();
+		std.error* err = std.error.@new();
 		Xunit.Assert.True(BlueCiuccW32.@global.btAccessStack()->RemoteDevices(list, cache, err));
-		std.ca.delete(err);
+		std.error.delete(err);
 		return list;
 	}
 

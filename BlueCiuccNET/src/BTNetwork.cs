@@ -36,7 +36,7 @@ namespace BlueCiuccW32
 			get { return Volatile.Read(ref inquiries) > 0; }
 		}
 
-		public bool LocalDevices(std.cw* list, std.ca* err)
+		public bool LocalDevices(std.local_vector* list, std.error* err)
 		{
 			Interlocked.Increment(ref inquiries);
 			try
@@ -61,7 +61,7 @@ namespace BlueCiuccW32
 		/// With cache, the remembered devices and no inquiry; otherwise the devices that a fresh
 		/// inquiry finds in range. Each comes with the services known for it.
 		/// </summary>
-		public bool RemoteDevices(std.cx* list, bool cache, std.ca* err)
+		public bool RemoteDevices(std.remote_vector* list, bool cache, std.error* err)
 		{
 			Interlocked.Increment(ref inquiries);
 			try
@@ -81,7 +81,7 @@ namespace BlueCiuccW32
 
 		internal const string NO_RADIO = "No Bluetooth radio was found.";
 
-		internal static bool fail(std.ca* err, string message)
+		internal static bool fail(std.error* err, string message)
 		{
 			if (err != null) err->message.assign(message);
 			return false;
@@ -143,8 +143,8 @@ namespace BlueCiuccW32
 		internal const int LOCAL = 1;
 		internal const int REMOTE = 2;
 
-		public std.cb iName;
-		public std.cs iServices;
+		public std.wstring iName;
+		public std.service_vector iServices;
 		private BTDeviceInfo info;
 		private int type;
 
@@ -190,7 +190,7 @@ namespace BlueCiuccW32
 		/// Reads the device's services into iServices: with cache the services known for it, else
 		/// a fresh look-up, which fails for a device out of range.
 		/// </summary>
-		public bool Services(bool cache, std.ca* err)
+		public bool Services(bool cache, std.error* err)
 		{
 			BluetoothHost.Device d = BluetoothHost.Find(info.ID.Raw());
 			if (d == null || (!cache && !d.InRange)) return BTNetwork.fail(err, "The device cannot be reached.");
@@ -201,7 +201,7 @@ namespace BlueCiuccW32
 		/// <summary>
 		/// Reads the device's details again from the stack.
 		/// </summary>
-		public bool Update(std.ca* err)
+		public bool Update(std.error* err)
 		{
 			fixed (BTDevice* self = &this)
 			{

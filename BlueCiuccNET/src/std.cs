@@ -40,7 +40,7 @@ namespace std
 	/// A wide string in unmanaged memory.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential)]
-	public unsafe struct cb
+	public unsafe struct wstring
 	{
 		public char* ptr;
 		public int len;
@@ -68,19 +68,19 @@ namespace std
 	}
 
 	/// <summary>
-	/// An error holder: its first field is the message, so (cb*) of it reads the text.
+	/// An error holder: its first field is the message, so (wstring*) of it reads the text.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential)]
-	public unsafe struct ca
+	public unsafe struct error
 	{
-		public cb message;
+		public wstring message;
 
-		public static ca* @new()
+		public static error* @new()
 		{
-			return (ca*)heap.alloc(sizeof(ca));
+			return (error*)heap.alloc(sizeof(error));
 		}
 
-		public static void delete(ca* e)
+		public static void delete(error* e)
 		{
 			if (e == null) return;
 			e->message.free();
@@ -92,7 +92,7 @@ namespace std
 	/// The local radios: begin() and end() are byte addresses, sizeof(BTLocalDevice) apart.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential)]
-	public unsafe struct cw
+	public unsafe struct local_vector
 	{
 		public BTLocalDevice* first;
 		public BTLocalDevice* last;
@@ -101,12 +101,12 @@ namespace std
 
 		public byte* end() { return (byte*)last; }
 
-		public static cw* @new()
+		public static local_vector* @new()
 		{
-			return (cw*)heap.alloc(sizeof(cw));
+			return (local_vector*)heap.alloc(sizeof(local_vector));
 		}
 
-		public static void delete(cw* v)
+		public static void delete(local_vector* v)
 		{
 			if (v == null) return;
 			v->resize(0);
@@ -123,7 +123,7 @@ namespace std
 	/// The remote devices: begin() and end() are byte addresses, sizeof(BTRemoteDevice) apart.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential)]
-	public unsafe struct cx
+	public unsafe struct remote_vector
 	{
 		public BTRemoteDevice* first;
 		public BTRemoteDevice* last;
@@ -132,12 +132,12 @@ namespace std
 
 		public byte* end() { return (byte*)last; }
 
-		public static cx* @new()
+		public static remote_vector* @new()
 		{
-			return (cx*)heap.alloc(sizeof(cx));
+			return (remote_vector*)heap.alloc(sizeof(remote_vector));
 		}
 
-		public static void delete(cx* v)
+		public static void delete(remote_vector* v)
 		{
 			if (v == null) return;
 			v->resize(0);
@@ -154,7 +154,7 @@ namespace std
 	/// A device's services, from beg up to end.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential)]
-	public unsafe struct cs
+	public unsafe struct service_vector
 	{
 		public BTService* beg;
 		public BTService* end;

@@ -165,7 +165,7 @@ namespace WelveRex
 		// Class info
 		EDeviceInfo pag;
 
-		unsafe std.ca* err;
+		unsafe std.error* err;
 		unsafe BlueCiuccW32.BTDevice* dev;
 		int type;
 
@@ -285,7 +285,7 @@ namespace WelveRex
 			string z;
 			string s;
 			uint t;
-			std.cs* obj = &dev->iServices;
+			std.service_vector* obj = &dev->iServices;
 			t = (uint)(((byte*)obj->end - (byte*)obj->beg) / sizeof(BlueCiuccW32.BTService));
 			if (t == 1)
 			{

@@ -28,7 +28,7 @@ namespace WelveRex
 				// OnOff holds the off image at index 0 and the on image at index 1.
 				img_n = OnOff.Images[0];
 				img_y = OnOff.Images[1];
-				err = std.ca.@new();
+				err = std.error.@new();
 
 				if (!hasDetails()) Pages.TabPages.Remove(PageInfo);
 				if (!hasServices()) Pages.TabPages.Remove(PageServ);
@@ -49,7 +49,7 @@ namespace WelveRex
 
 		private void DeleteUnmanaged()
 		{
-			std.ca.delete(err);
+			std.error.delete(err);
 			err = null;
 		}
 

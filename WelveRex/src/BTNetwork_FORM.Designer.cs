@@ -579,7 +579,7 @@ namespace WelveRex
 				if ((*DevLoc).begin() == (*DevLoc).end())
 					MessageBox.Show(string.Format(rm.GetString("DeviceLocCount_X"), 0), rm.GetString("BusyLocal"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
-			else MessageBox.Show(BlueCiuccNET.@base.toStr((std.cb*)err), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			else MessageBox.Show(BlueCiuccNET.@base.toStr((std.wstring*)err), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
 			GC.KeepAlive(this);
 		}
@@ -670,7 +670,7 @@ namespace WelveRex
 			}
 			else
 			{
-				string etext = BlueCiuccNET.@base.toStr((std.cb*)err);
+				string etext = BlueCiuccNET.@base.toStr((std.wstring*)err);
 				if(!CheckBTHardwareMessage(etext))
 					MessageBox.Show(etext, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}

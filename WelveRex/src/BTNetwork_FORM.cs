@@ -17,11 +17,11 @@ namespace WelveRex
 		private Image img_y;
 		private Image img_n;
 
-		private std.ca* err = null;
+		private std.error* err = null;
 		private BlueCiuccW32.BTDevice* Sel = null;
 
-		private std.cw* DevLoc;
-		private std.cx* DevRem;
+		private std.local_vector* DevLoc;
+		private std.remote_vector* DevRem;
 
 		private BlueCiuccW32.BTService* service;
 
@@ -58,16 +58,16 @@ namespace WelveRex
 					ListRemote.StateImageList = StateImg;
 				}
 
-				std.ca* minm = std.ca.@new();
+				std.error* minm = std.error.@new();
 				// This stays null if the allocation fails.
 				err = (minm != null) ? minm : null;
 
-				std.cw* dlocNew = (std.cw*) std.cw.@new();
+				std.local_vector* dlocNew = (std.local_vector*) std.local_vector.@new();
 				// The new container is reset to its default state before it is stored.
-				if (dlocNew != null) *dlocNew = default(std.cw);
+				if (dlocNew != null) *dlocNew = default(std.local_vector);
 				DevLoc = dlocNew;
-				std.cx* dremNew = (std.cx*) std.cx.@new();
-				if (dremNew != null) *dremNew = default(std.cx);
+				std.remote_vector* dremNew = (std.remote_vector*) std.remote_vector.@new();
+				if (dremNew != null) *dremNew = default(std.remote_vector);
 				DevRem = dremNew;
 
 				// OnOff holds the off image at index 0 and the on image at index 1.
@@ -289,7 +289,7 @@ namespace WelveRex
 			{
 				if(active == PageLocal)
 				{
-					std.cw* MLoc = DevLoc;
+					std.local_vector* MLoc = DevLoc;
 					// The item count is the span between end and begin divided by 64. For example,
 					// a span of 192 gives 3, which selects the plural string.
 					nmem = (MLoc != null) ? (uint)((MLoc->end() - MLoc->begin()) / 64) : 0;
@@ -300,7 +300,7 @@ namespace WelveRex
 				}
 				else
 				{
-					std.cx* MRem = DevRem;
+					std.remote_vector* MRem = DevRem;
 					// Remote entries use a step of 96 instead of 64. For example, a span of 288
 					// gives 3.
 					nmem = (MRem != null) ? (uint)((MRem->end() - MRem->begin()) / 96) : 0;
@@ -314,9 +314,9 @@ namespace WelveRex
 
 		void DeleteUnmanaged()
 		{
-			std.ca.delete(err);
-			std.cw.delete(DevLoc);
-			std.cx.delete(DevRem);
+			std.error.delete(err);
+			std.local_vector.delete(DevLoc);
+			std.remote_vector.delete(DevRem);
 			BlueCiuccW32.BTService.delete(service);
 			err = null;
 			DevLoc = null;
@@ -406,11 +406,11 @@ namespace WelveRex
 		/// </summary>
 		public static bool CheckBTHardwareMessage(ResourceManager rm, string title, string extra)
 		{
-			std.cw* radios = std.cw.@new();
-			std.ca* e = std.ca.@new();
+			std.local_vector* radios = std.local_vector.@new();
+			std.error* e = std.error.@new();
 			bool none = !BlueCiuccW32.@global.btAccessStack()->LocalDevices(radios, e);
-			std.cw.delete(radios);
-			std.ca.delete(e);
+			std.local_vector.delete(radios);
+			std.error.delete(e);
 			if (none)
 			{
 				if (rm == null) rm = new ResourceManager("WelveRex.WelveRex", typeof(BTNetwork_FORM).Assembly);
