@@ -45,7 +45,7 @@ namespace BlueCiuccNET
 				// FromHandle does not own the handle: the clone does, and the handle is destroyed.
 				IntPtr hIcon = imageBitmap.GetHicon();
 				Icon selfRef = (Icon)Icon.FromHandle(hIcon).Clone();
-				Module1.DestroyIcon(hIcon);
+				NativeModule.DestroyIcon(hIcon);
 				return selfRef;
 			}
 			finally

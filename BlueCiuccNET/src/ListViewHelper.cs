@@ -21,13 +21,13 @@ namespace BlueCiuccNET
             // Reads the current extended style and ORs in the double-buffer bit, so the other
             // extended styles stay set. Reading Handle creates the window handle if it does not
             // exist yet.
-            uint dwStyle = (uint)(Module1.SendMessageW(AListView.Handle, LVM_GETEXTENDEDLISTVIEWSTYLE, 0u, 0) | LVS_EX_DOUBLEBUFFER);
-            Module1.SendMessageW(AListView.Handle, LVM_SETEXTENDEDLISTVIEWSTYLE, 0u, (int)dwStyle);
+            uint dwStyle = (uint)(NativeModule.SendMessageW(AListView.Handle, LVM_GETEXTENDEDLISTVIEWSTYLE, 0u, 0) | LVS_EX_DOUBLEBUFFER);
+            NativeModule.SendMessageW(AListView.Handle, LVM_SETEXTENDEDLISTVIEWSTYLE, 0u, (int)dwStyle);
         }
 
         public static void SetColumnWidth(ListView AListView, int columnIndex, int Width)
         {
-            Module1.SendMessageW(AListView.Handle, LVM_SETCOLUMNWIDTH, (uint)columnIndex, (ushort)Width);
+            NativeModule.SendMessageW(AListView.Handle, LVM_SETCOLUMNWIDTH, (uint)columnIndex, (ushort)Width);
         }
 
         /// <summary>
@@ -35,15 +35,15 @@ namespace BlueCiuccNET
         /// </summary>
         public static unsafe void SetHeaderSortImage(ListView AListView, int columnIndex, bool ascending)
         {
-            IntPtr hHeader = (IntPtr)Module1.SendMessageW(AListView.Handle, LVM_GETHEADER, 0u, 0);
+            IntPtr hHeader = (IntPtr)NativeModule.SendMessageW(AListView.Handle, LVM_GETHEADER, 0u, 0);
             for (int i = 0; i < AListView.Columns.Count; i++)
             {
                 HDITEM item = new HDITEM();
                 item.mask = HDI_FORMAT;
-                Module1.SendMessageW(hHeader, HDM_GETITEMW, (uint)i, &item);
+                NativeModule.SendMessageW(hHeader, HDM_GETITEMW, (uint)i, &item);
                 item.fmt &= ~(HDF_SORTDOWN | HDF_SORTUP);
                 if (i == columnIndex) item.fmt |= ascending ? HDF_SORTUP : HDF_SORTDOWN;
-                Module1.SendMessageW(hHeader, HDM_SETITEMW, (uint)i, &item);
+                NativeModule.SendMessageW(hHeader, HDM_SETITEMW, (uint)i, &item);
             }
         }
     }

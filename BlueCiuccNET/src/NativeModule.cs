@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace BlueCiuccNET
 {
-    internal static unsafe class Module1
+    internal static unsafe class NativeModule
     {
         [DllImport("user32.dll")]
         internal static extern int SendMessageW(IntPtr hWnd, uint Msg, uint wParam, int lParam);
