@@ -44,9 +44,9 @@ namespace BlueCiuccNET
 				// finally still runs, and the bitmap is disposed whether or not the icon was made.
 				// FromHandle does not own the handle: the clone does, and the handle is destroyed.
 				IntPtr hIcon = imageBitmap.GetHicon();
-				Icon selfRef = (Icon)Icon.FromHandle(hIcon).Clone();
+				Icon icon = (Icon)Icon.FromHandle(hIcon).Clone();
 				NativeModule.DestroyIcon(hIcon);
-				return selfRef;
+				return icon;
 			}
 			finally
 			{
@@ -252,13 +252,11 @@ namespace BlueCiuccNET
 		/// </summary>
 		private static ResourceManager getResManager([MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool UseSmallImages)
 		{
-			System.Reflection.Assembly myAssembly;
 			if (UseSmallImages)
 			{
 				if (res_small == null)
 				{
-					System.Reflection.Assembly resAssembly = System.Reflection.Assembly.GetExecutingAssembly();
-					res_small = new ResourceManager("BlueCiuccNET.CDeviceResx_SMALL", resAssembly);
+					res_small = new ResourceManager("BlueCiuccNET.CDeviceResx_SMALL", System.Reflection.Assembly.GetExecutingAssembly());
 				}
 				return res_small;
 			}
@@ -266,8 +264,7 @@ namespace BlueCiuccNET
 			{
 				if (res_large == null)
 				{
-					myAssembly = System.Reflection.Assembly.GetExecutingAssembly();
-					res_large = new ResourceManager("BlueCiuccNET.CDeviceResx_LARGE", myAssembly);
+					res_large = new ResourceManager("BlueCiuccNET.CDeviceResx_LARGE", System.Reflection.Assembly.GetExecutingAssembly());
 				}
 				return res_large;
 			}

@@ -36,37 +36,37 @@ namespace BlueCiuccNET
 
         public static string Show(IWin32Window owner, string title, string prompt, string default_text)
         {
-            return Show(owner, title, prompt, default_text, (System.Drawing.Image)null);
+            return Show(owner, title, prompt, default_text, null);
         }
 
         public static string Show(IWin32Window owner, string title, string prompt, System.Drawing.Image img)
         {
-            return Show(owner, title, prompt, (string)null, img);
+            return Show(owner, title, prompt, null, img);
         }
 
         public static string Show(IWin32Window owner, string title, string prompt)
         {
-            return Show(owner, title, prompt, (string)null, (System.Drawing.Image)null);
+            return Show(owner, title, prompt, null, null);
         }
 
         public static string Show(string title, string prompt, string default_text, System.Drawing.Image img)
         {
-            return Show((IWin32Window)null, title, prompt, default_text, img);
+            return Show(null, title, prompt, default_text, img);
         }
 
         public static string Show(string title, string prompt, string default_text)
         {
-            return Show((IWin32Window)null, title, prompt, default_text, (System.Drawing.Image)null);
+            return Show(null, title, prompt, default_text, null);
         }
 
         public static string Show(string title, string prompt, System.Drawing.Image img)
         {
-            return Show((IWin32Window)null, title, prompt, (string)null, img);
+            return Show(null, title, prompt, null, img);
         }
 
         public static string Show(string title, string prompt)
         {
-            return Show((IWin32Window)null, title, prompt, (string)null, (System.Drawing.Image)null);
+            return Show(null, title, prompt, null, null);
         }
 
         /// <summary>
