@@ -57,11 +57,11 @@ namespace WelveRex
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe static bool AuthenticateDevice(IWin32Window hwnd, BTDevice* Device)
 		{
-			BTAuth_FORM bTAuth_FORM = new BTAuth_FORM(Device);
-			bool result = bTAuth_FORM.ShowDialog(hwnd) == DialogResult.OK;
-			if (bTAuth_FORM != null)
+			BTAuth_FORM form = new BTAuth_FORM(Device);
+			bool result = form.ShowDialog(hwnd) == DialogResult.OK;
+			if (form != null)
 			{
-				((IDisposable)bTAuth_FORM).Dispose();
+				form.Dispose();
 			}
 			return result;
 		}
@@ -71,12 +71,12 @@ namespace WelveRex
 		/// </summary>
 		public unsafe static string PasskeyDialog(IWin32Window hwnd, BTDevice* Device)
 		{
-			BTAuth_FORM bTAuth_FORM = BTAuth_FORM.PasskeyForm(Device);
-			bTAuth_FORM.ShowDialog(hwnd);
-			string result = bTAuth_FORM.getPIN();
-			if (bTAuth_FORM != null)
+			BTAuth_FORM form = PasskeyForm(Device);
+			form.ShowDialog(hwnd);
+			string result = form.getPIN();
+			if (form != null)
 			{
-				((IDisposable)bTAuth_FORM).Dispose();
+				form.Dispose();
 			}
 			return result;
 		}
@@ -87,13 +87,13 @@ namespace WelveRex
 		/// </summary>
 		public unsafe static BTAuth_FORM PasskeyForm(BTDevice* Device)
 		{
-			BTAuth_FORM bTAuth_FORM = new BTAuth_FORM(Device);
-			bTAuth_FORM.BtnBack.Visible = false;
-			bTAuth_FORM.BtnNext.Visible = false;
-			bTAuth_FORM.BtnAccept.Visible = true;
-			bTAuth_FORM.AcceptButton = bTAuth_FORM.BtnAccept;
-			bTAuth_FORM.BtnAccept.Image = bTAuth_FORM.BtnSuccess.Image;
-			return bTAuth_FORM;
+			BTAuth_FORM form = new BTAuth_FORM(Device);
+			form.BtnBack.Visible = false;
+			form.BtnNext.Visible = false;
+			form.BtnAccept.Visible = true;
+			form.AcceptButton = form.BtnAccept;
+			form.BtnAccept.Image = form.BtnSuccess.Image;
+			return form;
 		}
 
 		public string getPIN()
@@ -289,17 +289,16 @@ namespace WelveRex
 
 		private void PanDevice_Paint(object sender, PaintEventArgs e)
 		{
-			Rectangle clipRectangle = e.ClipRectangle;
-			e.Graphics.FillRectangle(SystemBrushes.Window, clipRectangle);
+			e.Graphics.FillRectangle(SystemBrushes.Window, e.ClipRectangle);
 			if (PanDevice.BackgroundImage != null)
 			{
 				Image backgroundImage = PanDevice.BackgroundImage;
 				// Scales the image to the panel height, keeping its aspect ratio, and right-aligns
 				// it. Example: a 200x100 image in a 50-high panel is drawn 100 wide.
-				double num = (int)backgroundImage.Width / (double)backgroundImage.Height;
+				double aspect = backgroundImage.Width / (double)backgroundImage.Height;
 				int height = PanDevice.Height;
-				int num2 = (int)Math.Round((double)height * num);
-				e.Graphics.DrawImage(backgroundImage, PanDevice.Width - num2, 0, num2, height);
+				int width = (int)Math.Round(height * aspect);
+				e.Graphics.DrawImage(backgroundImage, PanDevice.Width - width, 0, width, height);
 			}
 			e.Graphics.DrawLine(SystemPens.ButtonShadow, 0, (PanDevice.Height - 1), PanDevice.Width, (PanDevice.Height - 1));
 			GC.KeepAlive(this);
@@ -307,8 +306,7 @@ namespace WelveRex
 
 		private void PanButtons_Paint(object sender, PaintEventArgs e)
 		{
-			Rectangle clipRectangle = e.ClipRectangle;
-			e.Graphics.FillRectangle(SystemBrushes.Control, clipRectangle);
+			e.Graphics.FillRectangle(SystemBrushes.Control, e.ClipRectangle);
 			e.Graphics.DrawLine(SystemPens.ButtonShadow, 0, 0, PanButtons.Width, 0);
 			GC.KeepAlive(this);
 		}
@@ -352,11 +350,11 @@ namespace WelveRex
 		{
 			// The worker must always set a bool result; if DoWork threw, reading Result throws
 			// instead.
-			bool flag = (bool)e.Result;
+			bool success = (bool)e.Result;
 			Page1(Enable: false);
 			Page2(Enable: false);
-			Page3(Enable: true, flag);
-			if (flag)
+			Page3(Enable: true, success);
+			if (success)
 			{
 				LblFinal.Text = rm.GetString("PairSucc");
 				BtnSuccess.Focus();
@@ -377,11 +375,11 @@ namespace WelveRex
 		}
 
 		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// Managed resources are released only on an explicit Dispose; base.Dispose still runs
 			// if the release throws.
-			if (A_0)
+			if (disposing)
 			{
 				try
 				{

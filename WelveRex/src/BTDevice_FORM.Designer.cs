@@ -101,10 +101,9 @@ namespace WelveRex
 			DeleteUnmanaged();
 
 			// call Dispose for all components
-			System.ComponentModel.IContainer icon = components;
-			if (icon != null)
+			if (components != null)
 			{
-				icon.Dispose();
+				components.Dispose();
 			}
 			GC.KeepAlive(this);
 		}
@@ -122,10 +121,10 @@ namespace WelveRex
 
 			if (rm != null)
 			{
-				var d_rm_ = rm as System.IDisposable;
-				if (d_rm_ != null)
+				var disposable = rm as System.IDisposable;
+				if (disposable != null)
 				{
-					d_rm_.Dispose();
+					disposable.Dispose();
 				}
 			}
 			if (img_y != null)
@@ -136,12 +135,12 @@ namespace WelveRex
 			{
 				img_n.Dispose();
 			}
-			if ((object)SSort != null)
+			if (SSort != null)
 			{
-				var d_SSort_ = (object)SSort as System.IDisposable;
-				if (d_SSort_ != null)
+				var disposable = SSort as System.IDisposable;
+				if (disposable != null)
 				{
-					d_SSort_.Dispose();
+					disposable.Dispose();
 				}
 			}
 			GC.KeepAlive(this);
@@ -273,7 +272,7 @@ namespace WelveRex
 				System.Runtime.InteropServices.UnmanagedType.U1)]bool Busy,
 			string Message)
 		{
-			int j = ((Busy == true) ? 0 : 1);
+			int j = (Busy ? 0 : 1);
 			StatusText.Image = StatusImg.Images[j];
 			StatusText.Text = rm.GetString(Message);
 			GC.KeepAlive(this);
@@ -286,7 +285,7 @@ namespace WelveRex
 			string s;
 			uint t;
 			std.service_vector* obj = &dev->iServices;
-			t = (uint)(((byte*)obj->end - (byte*)obj->beg) / sizeof(BlueCiuccW32.BTService));
+			t = (uint)(obj->end - obj->beg);
 			if (t == 1)
 			{
 				s = "ServicesCount_1";
@@ -296,11 +295,7 @@ namespace WelveRex
 				s = "ServicesCount_X";
 			}
 			z = rm.GetString(s);
-			var args = new ValueType[1]
-			{
-				(ValueType)t
-			};
-			StatusCount.Text = string.Format(z, args);
+			StatusCount.Text = string.Format(z, t);
 			GC.KeepAlive(this);
 		}
 		#endregion
@@ -898,8 +893,8 @@ namespace WelveRex
 		// ListInfo_DrawSubItem
 		private unsafe void ListInfo_DrawSubItem(object sender, System.Windows.Forms.DrawListViewSubItemEventArgs e)
 		{
-			bool b; System.Drawing.Image image;
-			bool flag = ((e.ItemState & ListViewItemStates.Selected) != 0);
+			bool on; System.Drawing.Image image;
+			bool selected = ((e.ItemState & ListViewItemStates.Selected) != 0);
 			Rectangle rectangle = e.Bounds;
 			if (e.ColumnIndex == 0)
 			{
@@ -907,7 +902,7 @@ namespace WelveRex
 				rectangle.Width -= 4;
 			}
 			SolidBrush solidBrush;
-			if (flag == true)
+			if (selected)
 			{
 				solidBrush = (SolidBrush)SystemBrushes.Highlight;
 			}
@@ -920,12 +915,12 @@ namespace WelveRex
 			{
 				switch ((type == dtRemote) ? e.ItemIndex : -1)
 				{
-				case 4: { b = ((BlueCiuccW32.BTRemoteDevice*)(dev))->genericHIDService(); break; }
-				case 5: { b = ((BlueCiuccW32.BTRemoteDevice*)(dev))->a2dpService(); break; }
-				case 6: { b = ((BlueCiuccW32.BTRemoteDevice*)(dev))->hfpService(); break; }
-				default: { b = false; break; }
+				case 4: { on = ((BlueCiuccW32.BTRemoteDevice*)dev)->genericHIDService(); break; }
+				case 5: { on = ((BlueCiuccW32.BTRemoteDevice*)dev)->a2dpService(); break; }
+				case 6: { on = ((BlueCiuccW32.BTRemoteDevice*)dev)->hfpService(); break; }
+				default: { on = false; break; }
 				}
-				if (b == true)
+				if (on)
 				{
 					image = img_y;
 				}
@@ -933,16 +928,16 @@ namespace WelveRex
 				{
 					image = img_n;
 				}
-				int num = (rectangle.Height - image.Height) / 2;
-				e.Graphics.DrawImage(image, rectangle.X + 3, (rectangle.Y + num), image.Width, image.Height);
-				int num1 = image.Width + 3;
-				rectangle.X += num1;
-				rectangle.Width -= num1;
+				int top = (rectangle.Height - image.Height) / 2;
+				e.Graphics.DrawImage(image, rectangle.X + 3, (rectangle.Y + top), image.Width, image.Height);
+				int shift = image.Width + 3;
+				rectangle.X += shift;
+				rectangle.Width -= shift;
 			}
 			StringFormat stringFormat = new StringFormat();
 			stringFormat.LineAlignment = StringAlignment.Center;
 			Brush brush;
-			if (flag == true)
+			if (selected)
 			{
 				brush = SystemBrushes.HighlightText;
 			}
@@ -950,8 +945,7 @@ namespace WelveRex
 			{
 				brush = SystemBrushes.WindowText;
 			}
-			RectangleF rectangleF = (RectangleF)rectangle;
-			e.Graphics.DrawString(e.SubItem.Text, e.Item.Font, brush, rectangleF, stringFormat);
+			e.Graphics.DrawString(e.SubItem.Text, e.Item.Font, brush, rectangle, stringFormat);
 			stringFormat.Dispose();
 			if ((e.ColumnIndex == 1) &&
 				((e.ItemState & ListViewItemStates.Focused) != 0))
@@ -1098,7 +1092,7 @@ namespace WelveRex
 			StatusProgress.Style = ProgressBarStyle.Marquee;
 			setStatusText(true, "BusyService");
 			ServRefresh.Enabled = false;
-			ServWork.RunWorkerAsync((bool)ServCache.Checked);
+			ServWork.RunWorkerAsync(ServCache.Checked);
 			GC.KeepAlive(this);
 		}
 
@@ -1246,8 +1240,8 @@ namespace WelveRex
 		// ServMenuCommon_Click
 		private void ServMenuCommon_Click(object sender, System.EventArgs e)
 		{
-			int num = (int)((ToolStripMenuItem)(sender)).Tag;
-			setClipboard(ListServ.SelectedItems[0].SubItems[num].Text);
+			int column = (int)((ToolStripMenuItem)sender).Tag;
+			setClipboard(ListServ.SelectedItems[0].SubItems[column].Text);
 			GC.KeepAlive(this);
 		}
 		#endregion

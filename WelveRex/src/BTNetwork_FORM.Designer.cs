@@ -579,7 +579,7 @@ namespace WelveRex
 				if ((*DevLoc).begin() == (*DevLoc).end())
 					MessageBox.Show(string.Format(rm.GetString("DeviceLocCount_X"), 0), rm.GetString("BusyLocal"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
-			else MessageBox.Show(BlueCiuccNET.@base.toStr((std.wstring*)err), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			else MessageBox.Show(BlueCiuccNET.@base.toStr(err), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 
 			GC.KeepAlive(this);
 		}
@@ -670,7 +670,7 @@ namespace WelveRex
 			}
 			else
 			{
-				string etext = BlueCiuccNET.@base.toStr((std.wstring*)err);
+				string etext = BlueCiuccNET.@base.toStr(err);
 				if(!CheckBTHardwareMessage(etext))
 					MessageBox.Show(etext, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
@@ -852,8 +852,7 @@ namespace WelveRex
 			BlueCiuccW32.BTDevice* Sel = this.Sel;
 			if(Sel != null)
 			{
-				ulong il = Sel->Get().ID.Raw();
-				setClipboard(il.ToString("D"));
+				setClipboard(Sel->Get().ID.Raw().ToString("D"));
 			}
 
 			GC.KeepAlive(this);
@@ -864,8 +863,7 @@ namespace WelveRex
 			BlueCiuccW32.BTDevice* Sel = this.Sel;
 			if (Sel != null)
 			{
-				ulong il = Sel->Get().ID.Raw();
-				setClipboard("0x" + il.ToString("X12"));
+				setClipboard("0x" + Sel->Get().ID.Raw().ToString("X12"));
 			}
 
 			GC.KeepAlive(this);

@@ -58,15 +58,13 @@ namespace WelveRex
 					ListRemote.StateImageList = StateImg;
 				}
 
-				std.error* minm = std.error.@new();
-				// This stays null if the allocation fails.
-				err = (minm != null) ? minm : null;
+				err = std.error.@new();
 
-				std.local_vector* dlocNew = (std.local_vector*) std.local_vector.@new();
+				std.local_vector* dlocNew = std.local_vector.@new();
 				// The new container is reset to its default state before it is stored.
 				if (dlocNew != null) *dlocNew = default(std.local_vector);
 				DevLoc = dlocNew;
-				std.remote_vector* dremNew = (std.remote_vector*) std.remote_vector.@new();
+				std.remote_vector* dremNew = std.remote_vector.@new();
 				if (dremNew != null) *dremNew = default(std.remote_vector);
 				DevRem = dremNew;
 
@@ -76,7 +74,7 @@ namespace WelveRex
 
 				if (AService != null)
 				{
-					BlueCiuccW32.BTService* sNew = (BlueCiuccW32.BTService*) BlueCiuccW32.BTService.@new();
+					BlueCiuccW32.BTService* sNew = BlueCiuccW32.BTService.@new();
 					// If copying the caller's service throws, the new block is deleted here,
 					// because the field has not yet taken ownership of it.
 					try
@@ -171,9 +169,9 @@ namespace WelveRex
 		bool isInquiry()
 		{
 			// An inquiry counts as running while either worker is busy.
-			int exit = (LocalWork.IsBusy || RemoteWork.IsBusy) ? 1 : 0;
+			bool exit = LocalWork.IsBusy || RemoteWork.IsBusy;
 			GC.KeepAlive(this);
-			return exit != 0;
+			return exit;
 		}
 
 		bool hasLocal()
@@ -290,9 +288,9 @@ namespace WelveRex
 				if(active == PageLocal)
 				{
 					std.local_vector* MLoc = DevLoc;
-					// The item count is the span between end and begin divided by 64. For example,
-					// a span of 192 gives 3, which selects the plural string.
-					nmem = (MLoc != null) ? (uint)((MLoc->end() - MLoc->begin()) / 64) : 0;
+					// The item count is the span between end and begin divided by the size of a
+					// local device. For example, three devices select the plural string.
+					nmem = (MLoc != null) ? (uint)((MLoc->end() - MLoc->begin()) / sizeof(BlueCiuccW32.BTLocalDevice)) : 0;
 
 					// The singular resource is used only when the count is exactly 1. Zero uses
 					// the plural form.
@@ -301,9 +299,8 @@ namespace WelveRex
 				else
 				{
 					std.remote_vector* MRem = DevRem;
-					// Remote entries use a step of 96 instead of 64. For example, a span of 288
-					// gives 3.
-					nmem = (MRem != null) ? (uint)((MRem->end() - MRem->begin()) / 96) : 0;
+					// Remote entries step by the size of a remote device.
+					nmem = (MRem != null) ? (uint)((MRem->end() - MRem->begin()) / sizeof(BlueCiuccW32.BTRemoteDevice)) : 0;
 
 					StatusCount.Text = string.Format((nmem == 1) ? rm.GetString("DeviceRemCount_1") : rm.GetString("DeviceRemCount_X"), nmem);
 				}

@@ -24,7 +24,7 @@ namespace WelveRex
 		{
 			int num = base.getDWord(name, (int)defaultValue);
 			View result;
-			if ((uint)num > 4u)
+			if ((uint)num > (uint)View.Tile)
 			{
 				result = defaultValue;
 			}
